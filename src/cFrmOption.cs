@@ -21,6 +21,8 @@ namespace textgenerator
 			init = true;
 			oldNameStopList = "";
 			InitializeComponent();
+			// Mono drops a DataMember set before the DataSet holds its table, so it is set again.
+			srcStopList.DataMember = "StopList";
 			init = false;
 		}
 		

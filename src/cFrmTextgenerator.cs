@@ -146,6 +146,9 @@ namespace textgenerator
             op = null;
 
             InitializeComponent();
+            // Mono drops a DataMember set before the DataSet holds its table, so it is set again.
+            srcQuery.DataMember = "Query";
+            srcProject.DataMember = "Project";
 
             waiting = new Queue<cSearcher>();
             pack = new List<cSearcherQueue>();
