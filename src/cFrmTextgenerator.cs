@@ -1220,7 +1220,7 @@ namespace textgenerator
             int page = Convert.ToInt32(dbValue("CurrentPage"));
             int start = page * count;
             if (start > dr.Length) start = 0;
-            int max = dr.Length / count;
+            int max = (dr.Length + count - 1) / count;
             if (page > 0)
             {
                 bFirst.Visible = true;
@@ -1377,7 +1377,7 @@ namespace textgenerator
                 if (dbValue("Project") == s.Project)
                 {
                     DataRow[] dr = dtQuery.Select("Query = '" + escFilter(s.Query) + "'");
-                    if (dr.Length != 0) dr[0]["Status"] = "Successful";
+                    if (dr.Length != 0) dr[0]["Status"] = "Error";
                 }
                 busyrecord = false;
                 return;
@@ -1547,6 +1547,7 @@ namespace textgenerator
                 }
             }
             conn.Close();
+            setFlag(s.Project, s.Query, "Successful");
             if (dbValue("Project") == s.Project)
             {
                 DataRow[] dr = dtQuery.Select("Query = '" + escFilter(s.Query) + "'");
@@ -2158,6 +2159,13 @@ namespace textgenerator
             refreshAnswer();
         }
         /// <summary>
+        /// Обработчик кнопки Exit - закрытие программы
+        /// </summary>
+        private void tsFileExit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+        /// <summary>
         /// Обработчик кнопки Option - обращение к cFrmOption для внесения изменений.
         /// </summary>
         private void tsToolsOption_Click(object sender, EventArgs e)
@@ -2350,6 +2358,7 @@ namespace textgenerator
             this.tsFileExit.Size = new System.Drawing.Size(106, 22);
             this.tsFileExit.Text = "Exit";
             this.tsFileExit.ToolTipText = "Exit";
+            this.tsFileExit.Click += new System.EventHandler(this.tsFileExit_Click);
             // 
             // tsProcess
             // 

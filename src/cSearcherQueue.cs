@@ -72,7 +72,7 @@ namespace textgenerator
             siteList=new string[2];
 
             siteList[0]="";
-            siteList[1]="http://www.searchservice.example/info/";
+            siteList[1]=Properties.Settings.Default.SearchServiceUrl;
 
             // SiteID is shared by all queues and wraps to 1, so index 0 is never selected. With
             // two entries, every new queue ends up using index 1.
@@ -663,11 +663,12 @@ namespace textgenerator
 		    }
 
             string result = "";
-            // Takes the first stored answer for this owner and removes it. With no answer, result
-            // stays empty and the parsers produce empty records.
+            // Takes the latest stored answer for this owner, that of the read that just finished,
+            // and removes it. With no answer, result stays empty and the parsers produce empty
+            // records.
             lock (this.cmdans)
             {
-                for (int i = 0; i < this.cmdans.Count; i++)
+                for (int i = this.cmdans.Count - 1; i >= 0; i--)
                 {
                     if (this.cmdans[i].OwnerID == ((cQuantumCommand)curThread).OwnerID)
                     {
@@ -743,12 +744,12 @@ namespace textgenerator
 					
 				lock (this.cmdans)
 				{
-					for (int i=0; i<this.cmdans.Count; i++)
+					for (int i=this.cmdans.Count-1; i>=0; i--)
 					{
 						if (this.cmdans[i].OwnerID==((cQuantumCommand)curThread).OwnerID)
 						{
-							// The pack answer's ID is shown only in the progress text. Without one
-							// the text ends empty.
+							// The owner's latest answer is the pack answer. Its ID is shown only in
+							// the progress text. Without one the text ends empty.
 							if (!this.cmdans[i].lAnswer.ContainsKey("ID"))
 							{
 								break;
