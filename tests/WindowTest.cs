@@ -50,6 +50,25 @@ namespace textgenerator.Tests
             return Form;
         }
 
+        /// <summary>
+        /// A grid row as a user leaves it after typing: the cell's old text is there when the
+        /// grid's CellBeginEdit handler runs and the new text when its CellEndEdit handler runs.
+        /// (Mono's bound grid does not keep its rows in step with the table, so the row is a
+        /// grid of its own, as the handlers read it.) A new row holds the column's default.
+        /// </summary>
+        protected static DataGridView Type(Form form, string grid, object oldText, string text)
+        {
+            DataGridView g = new DataGridView();
+            g.Columns.Add("Name", "Name");
+            g.Columns.Add("Perc", "Perc");
+            g.Columns.Add("Status", "Status");
+            g.Rows.Add(oldText, "", "");
+            Call(form, grid + "_CellBeginEdit", g, new DataGridViewCellCancelEventArgs(0, 0));
+            g.Rows[0].Cells[0].Value = text;
+            Call(form, grid + "_CellEndEdit", g, new DataGridViewCellEventArgs(0, 0));
+            return g;
+        }
+
         protected static T OpenForm<T>() where T : Form
         {
             foreach (Form f in Application.OpenForms)
@@ -84,7 +103,8 @@ namespace textgenerator.Tests
             }
             catch (TargetInvocationException e)
             {
-                throw e.InnerException;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                return null;
             }
         }
 
