@@ -32,7 +32,7 @@ namespace textgenerator.Tests
             AppDomain.CurrentDomain.SetData("DataDirectory", Dir);
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
             {

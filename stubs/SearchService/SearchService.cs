@@ -179,8 +179,9 @@ namespace SearchService
 
         /// <summary>
         /// enurlencode keeps ASCII letters and digits, writes other characters up to 255 as %XX and
-        /// characters above 255 as two bytes %HH%LL, high byte first. A %HH that is a letter, a
-        /// digit or a control code is never written alone, so it starts such a pair.
+        /// characters above 255 as two bytes %HH%LL, high byte first (Cyrillic: %04%LL). A high
+        /// byte below 32 starts such a pair; its low byte may come unescaped, as the client's URI
+        /// class writes an escaped letter or digit back as itself.
         /// </summary>
         public static string Decode(string value)
         {
@@ -194,11 +195,15 @@ namespace SearchService
                 }
                 int c = Convert.ToInt32(value.Substring(i + 1, 2), 16);
                 i += 2;
-                bool high = c < 32 || (c < 128 && char.IsLetterOrDigit((char)c));
-                if (high && i + 3 < value.Length && value[i + 1] == '%')
+                if (c < 32 && i + 3 < value.Length && value[i + 1] == '%')
                 {
                     c = c * 256 + Convert.ToInt32(value.Substring(i + 2, 2), 16);
                     i += 3;
+                }
+                else if (c < 32 && i + 1 < value.Length)
+                {
+                    c = c * 256 + value[i + 1];
+                    i += 1;
                 }
                 s.Append((char)c);
             }
