@@ -2090,8 +2090,9 @@ namespace textgenerator
             {
                 foreach (DataRow dr in ds.Tables[0].Select())
                 {
-                    if (sAnswer == "") sAnswer = dr[0].ToString();
-                    else sAnswer += dr[0].ToString();
+                    // пробел после каждого ответа: предложение выделяется по точке и пробелу за ней
+                    if (sAnswer == "") sAnswer = dr[0].ToString() + " ";
+                    else sAnswer += dr[0].ToString() + " ";
                 }
             }
             conn.Close();
