@@ -635,7 +635,7 @@ namespace textgenerator
         /// </summary>
         private void dgProject_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
-            oldProject = ((DataGridView)sender).Rows[e.RowIndex].Cells[0].Value.ToString();
+            oldProject = Convert.ToString(((DataGridView)sender).Rows[e.RowIndex].Cells[0].Value);
         }
 
         /// <summary>
@@ -1111,7 +1111,7 @@ namespace textgenerator
         /// </summary>
         private void dgQuery_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
-            oldQuery = ((DataGridView)sender).Rows[e.RowIndex].Cells[0].Value.ToString();
+            oldQuery = Convert.ToString(((DataGridView)sender).Rows[e.RowIndex].Cells[0].Value);
         }
 
         /// <summary>
