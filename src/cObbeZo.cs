@@ -15,7 +15,7 @@ namespace textgenerator
         public cObbeZo()
         {
             InitializeComponent();
-            lVersion.Text = "Version " + Application.ProductVersion;
+            lVersion.Text = "Version " + typeof(cObbeZo).Assembly.GetName().Version;
         }
 
         private void bOk_Click(object sender, EventArgs e)

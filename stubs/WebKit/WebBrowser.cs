@@ -165,17 +165,10 @@ namespace Mono.WebKit
             return StartTag(tag).Matches(document.Html)[index];
         }
 
-        // Where the content ends: at the element's closing tag, or at once for a tag with none.
-        private int ContentEnd(Match start)
+        // The element's closing tag; a tag with none (such as input) ends with its start tag.
+        private Match End(Match start)
         {
-            Match end = new Regex("</" + Regex.Escape(tag) + @"\s*>", RegexOptions.IgnoreCase).Match(document.Html, start.Index + start.Length);
-            return end.Success ? end.Index : start.Index + start.Length;
-        }
-
-        private int OuterEnd(Match start)
-        {
-            Match end = new Regex("</" + Regex.Escape(tag) + @"\s*>", RegexOptions.IgnoreCase).Match(document.Html, start.Index + start.Length);
-            return end.Success ? end.Index + end.Length : start.Index + start.Length;
+            return new Regex("</" + Regex.Escape(tag) + @"\s*>", RegexOptions.IgnoreCase).Match(document.Html, start.Index + start.Length);
         }
 
         private void Replace(int from, int to, string text)
@@ -191,14 +184,16 @@ namespace Mono.WebKit
             {
                 if (index < 0) return document.Html;
                 Match start = Start();
+                Match end = End(start);
                 int from = start.Index + start.Length;
-                return document.Html.Substring(from, ContentEnd(start) - from);
+                return end.Success ? document.Html.Substring(from, end.Index - from) : "";
             }
             set
             {
                 if (index < 0) { document.browser.Render(value); return; }
                 Match start = Start();
-                Replace(start.Index + start.Length, ContentEnd(start), value);
+                Match end = End(start);
+                Replace(start.Index + start.Length, end.Success ? end.Index : start.Index + start.Length, value);
             }
         }
 
@@ -208,13 +203,15 @@ namespace Mono.WebKit
             {
                 if (index < 0) return document.Html;
                 Match start = Start();
-                return document.Html.Substring(start.Index, OuterEnd(start) - start.Index);
+                Match end = End(start);
+                return document.Html.Substring(start.Index, (end.Success ? end.Index + end.Length : start.Index + start.Length) - start.Index);
             }
             set
             {
                 if (index < 0) { document.browser.Render(value); return; }
                 Match start = Start();
-                Replace(start.Index, OuterEnd(start), value);
+                Match end = End(start);
+                Replace(start.Index, end.Success ? end.Index + end.Length : start.Index + start.Length, value);
             }
         }
 
