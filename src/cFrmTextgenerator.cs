@@ -140,7 +140,10 @@ namespace textgenerator
 
             sh = new cFrmShow();
             writeBuf = new bool[1];
-            new Thread(st).Start();
+            // Mono's X11 driver crashes when the start-up window runs its own message loop on a
+            // second thread (seen), so it is shown from this thread and closes from the main loop.
+            sh.Show();
+            sh.Refresh();
 
             Provider = textgenerator.Properties.Settings.Default.txtgenConnectionString;
             op = null;
