@@ -2159,6 +2159,8 @@ namespace textgenerator
                 }
             }
             conn.Close();
+            dbValue("Project", "noname");
+            selectProject();
             selectQuery();
             refreshAnswer();
         }

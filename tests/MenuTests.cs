@@ -14,8 +14,12 @@ namespace textgenerator.Tests
             Exec("INSERT INTO Query (Name) VALUES ('apple pie')");
             Exec("INSERT INTO Answer (HREF, Name) VALUES ('file:///a', 'Apples')");
             Exec("INSERT INTO Chief (Name) VALUES ('good')");
-            Exec("INSERT INTO WorkProject (Project, Query, Answer) VALUES (1, 1, 1)");
+            Exec("INSERT INTO WorkProject (Project, Query, Answer) VALUES (2, 1, 1)");
+            Exec("UPDATE Setting SET [Value] = 'Advance' WHERE Name = 'Mode'");
             Open();
+            DataGridView list = Get<DataGridView>(Form, "dgProject");
+            list.CurrentCell = list.Rows[1].Cells[0];
+            Assert.Equal("fruit", Setting("Project"));
             Assert.Equal(1, Get<DataTable>(Form, "dtQuery").Rows.Count);
 
             Call(Form, "newToolStripMenuItem_Click", null, null);
@@ -24,6 +28,13 @@ namespace textgenerator.Tests
             Assert.Equal(new[] { "1|" }, Rows("SELECT ID, Name FROM Chief"));
             Assert.Empty(Rows("SELECT ID FROM Query UNION ALL SELECT ID FROM Answer UNION ALL SELECT ID FROM WorkProject"));
             Assert.Equal(0, Get<DataTable>(Form, "dtQuery").Rows.Count);
+            Assert.Equal("noname", Setting("Project"));
+            DataTable projects = Get<DataTable>(Form, "dtProject");
+            Assert.Equal(1, projects.Rows.Count);
+            Assert.Equal("noname", projects.Rows[0]["Name"]);
+
+            Type(Form, "dgQuery", "nonquery", "kiwi");
+            Assert.Equal(new[] { "1" }, Rows("SELECT WorkProject.Project FROM WorkProject JOIN Query ON Query.ID = WorkProject.Query WHERE Query.Name = 'kiwi'"));
         }
 
         [Fact]
