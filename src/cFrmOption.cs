@@ -107,6 +107,10 @@ namespace textgenerator
 					// branch.
 					Name = Convert.ToString(cmd.ExecuteScalar());
 				}
+				catch (Exception ex)
+				{
+					Error = ex.Message;
+				}
 				finally
 				{
 					if (Name == "")
@@ -183,6 +187,8 @@ namespace textgenerator
 				catch(Exception ex)
 				{
 					Error = ex.Message;
+					// The row stays in the grid, as it stays in the database.
+					e.Cancel = true;
 				}
 				conn.Close();
 			}
@@ -196,24 +202,30 @@ namespace textgenerator
 				return;
 			}
 			StreamReader sr = new StreamReader(Ow.namestopList);
-			while (!sr.EndOfStream)
+			try
 			{
-				string name = sr.ReadLine().Trim();
-				if (name != "")
+				while (!sr.EndOfStream)
 				{
-					// Quotes are doubled to escape them in the Select expression; existing names
-					// are skipped because of the unique constraint.
-					DataRow[] rows = StopList.Select("Name = '"+ name.Replace("'", "''") +"'");
-					if (rows.Length == 0)
+					string name = sr.ReadLine().Trim();
+					if (name != "")
 					{
-						DataRow r = StopList.NewRow();
-						r["Name"] = name;
-						StopList.Rows.Add(r);
-						updateStopList(name);
+						// Quotes are doubled to escape them in the Select expression; existing names
+						// are skipped because of the unique constraint.
+						DataRow[] rows = StopList.Select("Name = '"+ name.Replace("'", "''") +"'");
+						if (rows.Length == 0)
+						{
+							DataRow r = StopList.NewRow();
+							r["Name"] = name;
+							StopList.Rows.Add(r);
+							updateStopList(name);
+						}
 					}
 				}
 			}
-			sr.Close();
+			finally
+			{
+				sr.Close();
+			}
 		}
 		void tbExport_Click(object sender, EventArgs e)
 		{

@@ -123,7 +123,8 @@ namespace textgenerator
             this.kill=false;
             this.Trans=0;
             this.Error="";
-            this.Stoping = false;
+            // Stoping marks a queue that holds no CountQuery slot: set until Start takes one.
+            this.Stoping = true;
             this.retryInit = 0;
         }
 
@@ -133,6 +134,7 @@ namespace textgenerator
             // stopped with Thread.Abort.
             this.kill=true;
             this.waiting.Clear();
+            this.freeSlot();
             for (int i=0;i<this.cmdthread.Count;i++)
             {
                 this.cmdthread[i].Abort();
@@ -154,8 +156,8 @@ namespace textgenerator
         {
             if (this.kill==true) return;
             if (this.waiting.Count==0) return;
-            // Refusal goes through endAllQuantum, which clears waiting and fires OnEnd with its
-            // usual message.
+            // Refusal goes through endAllQuantum, which clears waiting and fires OnEnd with the
+            // refusal. Stoping keeps it from giving back a slot this queue never took.
             if (cSearcherQueue.CountQuery>=cSearcherQueue.MaxCountQuery)
             {
                 Stoping = true;
@@ -176,6 +178,7 @@ namespace textgenerator
             this.cmdthread.Clear();
             this.cmdans.Clear();
             this.cmdweb.Clear();
+            this.cmdIDrunning.Clear();
 
             // Init runs with transaction 0. The ID in its answer becomes Trans for every later
             // request.
@@ -229,6 +232,7 @@ namespace textgenerator
 		        {
                     this.OnEnd(null, "Path '"+cSearcherQueue.SiteID+"' " + this.Name + " Queue can't start. Init not start.");
 		        }
+                this.freeSlot();
                 return;
 		    }
 
@@ -240,9 +244,10 @@ namespace textgenerator
 		       {
                    this.OnEnd(null, "Path '" + cSearcherQueue.SiteID + "' " + this.Name + " Queue can't start. No number transaction.");
 		       }
-               // A failed init retries through Start until retryInit passes 5. That allows one
-               // first try and up to 6 retries, 7 init attempts in all, each reported through
-               // OnEnd.
+               // A failed init gives back its slot and retries through Start until retryInit
+               // passes 5. That allows one first try and up to 6 retries, 7 init attempts in all,
+               // each reported through OnEnd.
+               this.freeSlot();
                if (this.retryInit > 5)
                {
                    return;
@@ -268,6 +273,7 @@ namespace textgenerator
                 {
                     this.OnEnd(null, "Path '" + cSearcherQueue.SiteID + "' " + this.Name + " Queue can't start. Error reading answer init.");
                 }
+                this.freeSlot();
                 if (this.retryInit > 5)
                 {
                     return;
@@ -292,6 +298,7 @@ namespace textgenerator
                 {
                     this.OnEnd(null, "Path '" + cSearcherQueue.SiteID + "' " + this.Name + " Queue can't start. Error reading number transaction.");
                 }
+                this.freeSlot();
                 if (this.retryInit > 5)
                 {
                     return;
@@ -313,6 +320,7 @@ namespace textgenerator
                     {
                         this.OnEnd(null, "Path '" + cSearcherQueue.SiteID + "' " + this.Name + " Queue can't start. Number transaction can't be null.");
                     }
+                    this.freeSlot();
                     if (this.retryInit > 5)
                     {
                         return;
@@ -409,15 +417,21 @@ namespace textgenerator
         {
             if (this.OnEnd != null)
             {
-                this.OnEnd(null, this.Name + " successful.");
+                this.OnEnd(null, this.Name + " " + (status != "" ? status : "successful."));
             }
             this.waiting.Clear();
-            // Kept from going below zero, since this also runs on paths that did not raise
-            // CountQuery.
-            if (cSearcherQueue.CountQuery > 0)
-            {
-                cSearcherQueue.CountQuery--;
-            }
+            this.freeSlot();
+        }
+
+        /// <summary>
+        /// Gives back the CountQuery slot that Start took, once. This also runs on paths that did
+        /// not take one, which Stoping marks.
+        /// </summary>
+        private void freeSlot()
+        {
+            if (this.Stoping) return;
+            this.Stoping = true;
+            cSearcherQueue.CountQuery--;
         }
 
         public void endPageQuantum(cExecerRun curThread, string status)
@@ -439,80 +453,85 @@ namespace textgenerator
                 this.OnExecution(curThread, this.Name + " " + status);
             }
 
-            // Every queued request of this owner is dropped here, not just the one that finished.
-            // Only ID 0 entries are ever started in this class, so later page entries (ID 1, 2,
-            // ...) leave the list unrun.
+            // The owner's requests are removed and its next one is queued under one lock, so a read
+            // that finishes meanwhile never finds cmdrun empty while this owner still has work.
             lock (this.cmdrun)
             {
-                int i = 0;
-                while (i < this.cmdrun.Count)
+                // Every queued request of this owner is dropped here, not just the one that finished.
+                // Only ID 0 entries are ever started in this class, so later page entries (ID 1, 2,
+                // ...) leave the list unrun.
+                lock (this.cmdrun)
                 {
-                    if (this.cmdrun[i].OwnerID == ((cQuantumCommand)curThread).OwnerID)
+                    int i = 0;
+                    while (i < this.cmdrun.Count)
                     {
-                        this.cmdrun.Remove(this.cmdrun[i]);
-                    }
-                    else
-                    {
-                        i++;
+                        if (this.cmdrun[i].OwnerID == ((cQuantumCommand)curThread).OwnerID)
+                        {
+                            this.cmdrun.Remove(this.cmdrun[i]);
+                        }
+                        else
+                        {
+                            i++;
+                        }
                     }
                 }
-            }
 
-            // The key is matched case-sensitively. Only GooglePage and DmozPage finishes go to a
-            // pack step. OverturePage and DomainPage go straight on to the owner's next command or
-            // to reading.
-            if (this.localPack.ContainsKey(((cQuantumCommand)curThread).Command))
-            {
-                this.localPack[((cQuantumCommand)curThread).Command](((cQuantumCommand)curThread).OwnerID);
-                this.startPack(((cQuantumCommand)curThread).OwnerID);
-                return;
-            }
+                // The key is matched case-sensitively. Only GooglePage and DmozPage finishes go to a
+                // pack step. OverturePage and DomainPage go straight on to the owner's next command or
+                // to reading.
+                if (this.localPack.ContainsKey(((cQuantumCommand)curThread).Command))
+                {
+                    this.localPack[((cQuantumCommand)curThread).Command](((cQuantumCommand)curThread).OwnerID);
+                    this.startPack(((cQuantumCommand)curThread).OwnerID);
+                    return;
+                }
 		
-            cQuantumQuerySwitch curSwitch=new cQuantumQuerySwitch();
-            bool isexit = false;
+                cQuantumQuerySwitch curSwitch=new cQuantumQuerySwitch();
+                bool isexit = false;
 		
-            // Finds another waiting entry with the same ID whose command pair is not in cmdweb
-            // yet, expands it and starts it. If there is none, the owner's answer is read. The
-            // localQueue lookup is case-sensitive here. A miss still leaves the pair in cmdweb, so
-            // the next pass moves on.
-            while (!isexit)
-            {
-                bool isnewactit = false;
-			    int k=0;
+                // Finds another waiting entry with the same ID whose command pair is not in cmdweb
+                // yet, expands it and starts it. If there is none, the owner's answer is read. The
+                // command is looked up in lower case, as in endInit. A miss still leaves the pair in
+                // cmdweb, so the next pass moves on.
+                while (!isexit)
+                {
+                    bool isnewactit = false;
+    			    int k=0;
 				
-				for (k = 0; k < this.waiting.Count; k++)
-			    {
-				    if (this.waiting[k].ID == ((cQuantumCommand)curThread).OwnerID)
-				    {
-					    curSwitch.Command = this.waiting[k].Command;
-					    curSwitch.ID = this.waiting[k].ID;
-	                    if (!this.cmdweb.Contains(curSwitch))
-	                    {
-	                        isnewactit = true;
-				            lock (this.cmdweb)
-				            {
-	        		            this.cmdweb.Add(curSwitch);
-				            }
-			                break;
-	                    }
-				    }
-			    }
+    				for (k = 0; k < this.waiting.Count; k++)
+    			    {
+    				    if (this.waiting[k].ID == ((cQuantumCommand)curThread).OwnerID)
+    				    {
+    					    curSwitch.Command = this.waiting[k].Command;
+    					    curSwitch.ID = this.waiting[k].ID;
+    	                    if (!this.cmdweb.Contains(curSwitch))
+    	                    {
+    	                        isnewactit = true;
+    				            lock (this.cmdweb)
+    				            {
+    	        		            this.cmdweb.Add(curSwitch);
+    				            }
+    			                break;
+    	                    }
+    				    }
+    			    }
 
-		        if (isnewactit)
-		        {
-		            if (this.localQueue.ContainsKey(curSwitch.Command))
-                    {
-		                this.localQueue[curSwitch.Command](this.waiting[k].Query, this.waiting[k].Command, this.waiting[k].Param, this.waiting[k].MethodGet, this.waiting[k].ID);
-                        this.startWEB(curSwitch.ID);
-                        isexit = true;
-                    }
-		        }
-			    else
-			    {
-				    this.startRead(((cQuantumCommand)curThread).OwnerID);
-				    isexit = true;
-	                return;
-			    }
+    		        if (isnewactit)
+    		        {
+    		            if (this.localQueue.ContainsKey(curSwitch.Command.ToLower()))
+                        {
+    		                this.localQueue[curSwitch.Command.ToLower()](this.waiting[k].Query, this.waiting[k].Command, this.waiting[k].Param, this.waiting[k].MethodGet, this.waiting[k].ID);
+                            this.startWEB(curSwitch.ID);
+                            isexit = true;
+                        }
+    		        }
+    			    else
+    			    {
+    				    this.startRead(((cQuantumCommand)curThread).OwnerID);
+    				    isexit = true;
+    	                return;
+    			    }
+                }
             }
 	    }
 
@@ -643,7 +662,9 @@ namespace textgenerator
             }
 		
 		    // Once an owner is read, free thread slots go to owners endInit queued but did not
-		    // start. cmdIDrunning makes sure each owner is started at most once.
+		    // start. cmdIDrunning makes sure each owner is started at most once. cmdrun is locked
+		    // first, as startWEB and endInit lock it before cmdthread.
+		    lock (this.cmdrun)
 		    lock (this.cmdthread)
 		    {
                 lock (this.cmdIDrunning)
@@ -762,66 +783,71 @@ namespace textgenerator
 				this.OnExecution(curThread, this.Name+" packed query '"+((cQuantumCommand)curThread).Query+"' "+id);
 			}
 			
+			// As in endQuantum, the owner's requests are removed and its next one queued under one
+			// lock.
 			lock (this.cmdrun)
 			{
-				int i=0;
-				while (i<this.cmdrun.Count)
-				{
-					if (this.cmdrun[i].OwnerID==((cQuantumCommand)curThread).OwnerID)
-					{
-						this.cmdrun.Remove(this.cmdrun[i]);
-					}
-					else
-					{
-					    i++;
-					}
-				}
-			}
+    			lock (this.cmdrun)
+    			{
+    				int i=0;
+    				while (i<this.cmdrun.Count)
+    				{
+    					if (this.cmdrun[i].OwnerID==((cQuantumCommand)curThread).OwnerID)
+    					{
+    						this.cmdrun.Remove(this.cmdrun[i]);
+    					}
+    					else
+    					{
+    					    i++;
+    					}
+    				}
+    			}
 			
-		    cQuantumQuerySwitch curSwitch=new cQuantumQuerySwitch();
-		    bool isexit = false;
+    		    cQuantumQuerySwitch curSwitch=new cQuantumQuerySwitch();
+    		    bool isexit = false;
 			
-            // Same continuation as endQuantum: the owner's next unexpanded command, or ReadAnswer
-            // once none is left.
-            while (!isexit)
-            {
-                bool isnewactit=false;
-			    int k=0;
+                // Same continuation as endQuantum: the owner's next unexpanded command, or ReadAnswer
+                // once none is left.
+                while (!isexit)
+                {
+                    bool isnewactit=false;
+    			    int k=0;
 
-				for (k = 0; k < this.waiting.Count; k++)
-			    {
-				    if (this.waiting[k].ID == ((cQuantumCommand)curThread).OwnerID)
-				    {
-					    curSwitch.Command = this.waiting[k].Command;
-					    curSwitch.ID = this.waiting[k].ID;
-	                    if (!this.cmdweb.Contains(curSwitch))
-	                    {
-	                        isnewactit=true;
-				            lock (this.cmdweb)
-				            {
-	        		            this.cmdweb.Add(curSwitch);
-				            }
-			                break;
-	                    }
-				    }
-			    }
+    				for (k = 0; k < this.waiting.Count; k++)
+    			    {
+    				    if (this.waiting[k].ID == ((cQuantumCommand)curThread).OwnerID)
+    				    {
+    					    curSwitch.Command = this.waiting[k].Command;
+    					    curSwitch.ID = this.waiting[k].ID;
+    	                    if (!this.cmdweb.Contains(curSwitch))
+    	                    {
+    	                        isnewactit=true;
+    				            lock (this.cmdweb)
+    				            {
+    	        		            this.cmdweb.Add(curSwitch);
+    				            }
+    			                break;
+    	                    }
+    				    }
+    			    }
 			    
-			    if (isnewactit)
-			    {
-                    if (this.localQueue.ContainsKey(curSwitch.Command))
+    			    if (isnewactit)
+    			    {
+                        if (this.localQueue.ContainsKey(curSwitch.Command.ToLower()))
+                        {
+                            this.localQueue[curSwitch.Command.ToLower()](this.waiting[k].Query, this.waiting[k].Command, this.waiting[k].Param, this.waiting[k].MethodGet, this.waiting[k].ID);
+                            this.startWEB(curSwitch.ID);
+                            isexit = true;
+                        }
+                    }
+                    else
                     {
-                        this.localQueue[curSwitch.Command](this.waiting[k].Query, this.waiting[k].Command, this.waiting[k].Param, this.waiting[k].MethodGet, this.waiting[k].ID);
-                        this.startWEB(curSwitch.ID);
+                        this.startRead(((cQuantumCommand)curThread).OwnerID);
                         isexit = true;
+                        return;
                     }
                 }
-                else
-                {
-                    this.startRead(((cQuantumCommand)curThread).OwnerID);
-                    isexit = true;
-                    return;
-                }
-            }
+			}
 	    }
 
         public void Google(string Query, string Command, string Param, bool MethodGet, int ID)

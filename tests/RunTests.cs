@@ -129,10 +129,28 @@ namespace textgenerator.Tests
             server.Stop();
             Open();
             Call(Form, "bGO_Click", null, null);
-            Pump(() => statusBar.Exists(s => s.Contains("Queue can't start")) && Get<ToolStripLabel>(Form, "tlWorking").Text == "");
+            // The first try and six retries each fail, and each gives back the queue's slot.
+            Pump(() => statusBar.FindAll(s => s.Contains("Queue can't start")).Count == 7 && Get<ToolStripLabel>(Form, "tlWorking").Text == "");
 
             Assert.Equal(new[] { "Waiting", "Execing" }, statuses["kiwi"]);
             Assert.Empty(Rows("SELECT ID FROM Answer"));
+            Assert.DoesNotContain("noname successful.", statusBar);
+            Assert.Equal(0, cSearcherQueue.CountQuery);
+        }
+
+        [Fact]
+        public void AnErrorResultStaysAnErrorWhenItIsWritten()
+        {
+            Open();
+            cQuantumCommand result = new cQuantumCommand();
+            result.Project = "noname";
+            result.Query = "kiwi";
+            result.curStep = (int)stategen.Error;
+            Call(Form, "endCommand", result, "read result query 'kiwi' successful. Code 255");
+            Call(Form, "tRecordBase_Tick", null, System.EventArgs.Empty);
+
+            Assert.Equal(new[] { "Error", "Error" }, statuses["kiwi"]);
+            Assert.Equal(new[] { "Error" }, Rows("SELECT Status.Name FROM WorkProject JOIN Status ON Status.ID = WorkProject.Status WHERE Query = 3"));
         }
     }
 }
