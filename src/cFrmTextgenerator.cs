@@ -489,8 +489,8 @@ namespace textgenerator
         /// </summary>
         private void tsAbout_Click(object sender, System.EventArgs e)
         {
-            cObbeZo ut = new cObbeZo();
-            ut.Show();
+            cFrmAbout about = new cFrmAbout();
+            about.Show();
         }
         #endregion
      

@@ -82,7 +82,7 @@ namespace textgenerator.Tests
             Assert.Contains("Text Generator", File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Additions", "textgenerator.htm")));
 
             Call(Form, "tsAbout_Click", null, null);
-            Assert.NotNull(OpenForm<cObbeZo>());
+            Assert.NotNull(OpenForm<cFrmAbout>());
         }
     }
 }

@@ -6,16 +6,16 @@ namespace textgenerator
     /// <summary>
     /// The About window.
     /// </summary>
-    public class cObbeZo : Form
+    public class cFrmAbout : Form
     {
         private Label lName;
         private Label lVersion;
         private Button bOk;
 
-        public cObbeZo()
+        public cFrmAbout()
         {
             InitializeComponent();
-            lVersion.Text = "Version " + typeof(cObbeZo).Assembly.GetName().Version;
+            lVersion.Text = "Version " + typeof(cFrmAbout).Assembly.GetName().Version;
         }
 
         private void bOk_Click(object sender, EventArgs e)
@@ -55,7 +55,7 @@ namespace textgenerator
             this.bOk.Text = "OK";
             this.bOk.Click += new System.EventHandler(this.bOk_Click);
             // 
-            // cObbeZo
+            // cFrmAbout
             // 
             this.AcceptButton = this.bOk;
             this.ClientSize = new System.Drawing.Size(290, 110);
@@ -65,7 +65,7 @@ namespace textgenerator
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "cObbeZo";
+            this.Name = "cFrmAbout";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "About Text Generator";
             this.ResumeLayout(false);
