@@ -719,21 +719,21 @@ namespace textgenerator
 					    curCommand.trans=this.Trans;
 					    curCommand.curStep=0;
 					    curCommand.Project=this.Name;
-					    // Status codes for the caller: "ok" gives 128, "bad" gives 255, anything
-					    // else gives 0.
+					    // Status codes for the caller: "ok" gives search, "bad" gives Error, anything
+					    // else gives Stopped.
 					    switch (((cQuantumCommand)curThread).Result)
 					    {
 						    case "ok":
 							    {
-						            curCommand.curStep=128;
+						            curCommand.curStep=(int)stategen.search;
 							    } break;
 						    case "bad":
 							    {
-						            curCommand.curStep=255;
+						            curCommand.curStep=(int)stategen.Error;
 							    } break;
 							default:
 							    {
-						            curCommand.curStep=0;
+						            curCommand.curStep=(int)stategen.Stopped;
 							    } break;
 					    }
 					
@@ -987,7 +987,7 @@ namespace textgenerator
 
         public void GoogleResult(string web, ref cQuantumCommand result)
         {
-            MatchCollection tmp00 = ansGoogleLine.Matches(web);
+            MatchCollection lines = ansGoogleLine.Matches(web);
 
             result.Name.Clear();
             result.Href.Clear();
@@ -996,22 +996,22 @@ namespace textgenerator
             result.Size.Clear();
             result.Dom.Clear();
 
-            for (int i00 = 0; i00 < tmp00.Count; i00++)
+            for (int i = 0; i < lines.Count; i++)
             {
                 // Pos maps the position text to the href. All other maps are keyed by href, so a
                 // repeated href keeps only its last line. The filename group is not stored.
-                result.Pos[tmp00[i00].Groups[1].Value] = tmp00[i00].Groups[2].Value;
-                result.Name[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[3].Value;
-                result.Href[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[2].Value;
-                result.Comment[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[4].Value;
-                result.Size[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[6].Value;
-                result.Dom[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[7].Value;
+                result.Pos[lines[i].Groups[1].Value] = lines[i].Groups[2].Value;
+                result.Name[lines[i].Groups[2].Value] = lines[i].Groups[3].Value;
+                result.Href[lines[i].Groups[2].Value] = lines[i].Groups[2].Value;
+                result.Comment[lines[i].Groups[2].Value] = lines[i].Groups[4].Value;
+                result.Size[lines[i].Groups[2].Value] = lines[i].Groups[6].Value;
+                result.Dom[lines[i].Groups[2].Value] = lines[i].Groups[7].Value;
             }
         }
 
         public void DmozResult(string web, ref cQuantumCommand result)
         {
-            MatchCollection tmp00 = ansDmozLine.Matches(web);
+            MatchCollection lines = ansDmozLine.Matches(web);
 
             result.Name.Clear();
             result.Href.Clear();
@@ -1020,20 +1020,20 @@ namespace textgenerator
             result.Size.Clear();
             result.Dom.Clear();
 
-            for (int i00 = 0; i00 < tmp00.Count; i00++)
+            for (int i = 0; i < lines.Count; i++)
             {
-                result.Pos[tmp00[i00].Groups[1].Value] = tmp00[i00].Groups[2].Value;
-                result.Name[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[3].Value;
-                result.Href[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[2].Value;
-                result.Comment[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[4].Value;
-                result.Size[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[6].Value;
-                result.Dom[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[7].Value;
+                result.Pos[lines[i].Groups[1].Value] = lines[i].Groups[2].Value;
+                result.Name[lines[i].Groups[2].Value] = lines[i].Groups[3].Value;
+                result.Href[lines[i].Groups[2].Value] = lines[i].Groups[2].Value;
+                result.Comment[lines[i].Groups[2].Value] = lines[i].Groups[4].Value;
+                result.Size[lines[i].Groups[2].Value] = lines[i].Groups[6].Value;
+                result.Dom[lines[i].Groups[2].Value] = lines[i].Groups[7].Value;
             }
         }
 
         public void OvertureResult(string web, ref cQuantumCommand result)
         {
-            MatchCollection tmp00 = ansOvertureLine.Matches(web);
+            MatchCollection lines = ansOvertureLine.Matches(web);
 
             result.Name.Clear();
             result.Href.Clear();
@@ -1043,17 +1043,17 @@ namespace textgenerator
             result.Dom.Clear();
             result.Cnt.Clear();
 
-            for (int i00 = 0; i00 < tmp00.Count; i00++)
+            for (int i = 0; i < lines.Count; i++)
             {
                 // Keyed by the word, so a repeated word keeps its last count.
-                result.Name[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[2].Value;
-                result.Cnt[tmp00[i00].Groups[2].Value] = tmp00[i00].Groups[1].Value;
+                result.Name[lines[i].Groups[2].Value] = lines[i].Groups[2].Value;
+                result.Cnt[lines[i].Groups[2].Value] = lines[i].Groups[1].Value;
             }
         }
 
         public void ScanDomainResult(string web, ref cQuantumCommand result)
         {
-            MatchCollection tmp00 = ansScanDomainLine.Matches(web);
+            MatchCollection lines = ansScanDomainLine.Matches(web);
 
             result.Name.Clear();
             result.Href.Clear();
@@ -1067,15 +1067,15 @@ namespace textgenerator
             result.Data2.Clear();
             result.Data3.Clear();
 
-            for (int i00 = 0; i00 < tmp00.Count; i00++)
+            for (int i = 0; i < lines.Count; i++)
             {
-                result.Name[tmp00[i00].Groups[1].Value] = tmp00[i00].Groups[1].Value;
-                result.Pos[tmp00[i00].Groups[1].Value] = tmp00[i00].Groups[2].Value;
-                result.Comment[tmp00[i00].Groups[1].Value] = tmp00[i00].Groups[3].Value;
+                result.Name[lines[i].Groups[1].Value] = lines[i].Groups[1].Value;
+                result.Pos[lines[i].Groups[1].Value] = lines[i].Groups[2].Value;
+                result.Comment[lines[i].Groups[1].Value] = lines[i].Groups[3].Value;
                 // Data1 gets the create date and Data2 the expire date, which is the reverse of
                 // their order in the line. Pos holds the pr value. Data3 is only cleared.
-                result.Data1[tmp00[i00].Groups[1].Value] = tmp00[i00].Groups[5].Value;
-                result.Data2[tmp00[i00].Groups[1].Value] = tmp00[i00].Groups[4].Value;
+                result.Data1[lines[i].Groups[1].Value] = lines[i].Groups[5].Value;
+                result.Data2[lines[i].Groups[1].Value] = lines[i].Groups[4].Value;
             }
         }
 
