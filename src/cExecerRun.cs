@@ -91,13 +91,13 @@ namespace textgenerator
                     {
                         // Characters above 255 are written as their two UTF-16 bytes, high byte
                         // first, for example U+0416 gives "%04%16".
-                        outstr = outstr + strHex((int)(c / 256));         // high char
+                        outstr = outstr + strHex(c / 256);         // high char
                         // Integer division makes this the remainder modulo 256.
-                        outstr = outstr + strHex((int)(c - (c / 256) * 256)); // low char
+                        outstr = outstr + strHex(c - (c / 256) * 256); // low char
                     }
                     else
                     {
-                        outstr = outstr + strHex((int)c); // хекс код
+                        outstr = outstr + strHex(c); // хекс код
                     }
                 }
             }

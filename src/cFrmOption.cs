@@ -50,9 +50,8 @@ namespace textgenerator
 				OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("SELECT Name FROM StopList");
 				cmd.CommandType = System.Data.CommandType.Text;
 				cmd.Connection = conn;
-				System.Data.OleDb.OleDbDataAdapter da = new System.Data.OleDb.OleDbDataAdapter();
+				System.Data.OleDb.OleDbDataAdapter da = new System.Data.OleDb.OleDbDataAdapter(cmd);
 				DataSet ds = new System.Data.DataSet();
-				da = new System.Data.OleDb.OleDbDataAdapter(cmd);
 				try
 				{
 					da.Fill(ds);

@@ -504,9 +504,8 @@ namespace textgenerator
             conn.Open();
             OleDbCommand comm = new OleDbCommand("SELECT Name FROM ListProject", conn);
             comm.CommandType = CommandType.Text;
-            OleDbDataAdapter adap = new OleDbDataAdapter();
+            OleDbDataAdapter adap = new OleDbDataAdapter(comm);
             DataSet ds = new DataSet();
-            adap = new OleDbDataAdapter(comm);
             try
             {
                 adap.Fill(ds);
@@ -781,9 +780,8 @@ namespace textgenerator
             OleDbCommand comm = new OleDbCommand("SELECT [Project.Name], [Date], [Transaction], [Query.Name], [Status.Name] FROM ListQuery");
             comm.CommandType = CommandType.Text;
             comm.Connection = conn;
-            OleDbDataAdapter adap = new OleDbDataAdapter();
+            OleDbDataAdapter adap = new OleDbDataAdapter(comm);
             DataSet ds = new DataSet();
-            adap = new OleDbDataAdapter(comm);
             try
             {
                 adap.Fill(ds);
@@ -1182,7 +1180,7 @@ namespace textgenerator
         {
             DataRow[] dr = null;
             OleDbConnection conn = new OleDbConnection(Provider);
-            OleDbDataAdapter adap = new OleDbDataAdapter();
+            OleDbDataAdapter adap;
             DataSet ds = new DataSet();
             conn.Open();
             OleDbCommand comm = new OleDbCommand("SELECT ID, [Project.Name], AnsPos, HREF, [Answer.Name], Comment, InWork, [Chief.Name], [Date] FROM ListAnswer");
@@ -1629,14 +1627,13 @@ namespace textgenerator
         /// <returns>Строки запросов, подготовленных к запуску</returns>
         private DataRow[] selectStartQuery()
         {
-            DataRow[] dr = new DataRow[1];
+            DataRow[] dr;
             OleDbConnection conn = new OleDbConnection(Provider);
             conn.Open();
             OleDbCommand comm = new OleDbCommand("SELECT * FROM ListQueryForRun", conn);
             comm.CommandType = CommandType.Text;
-            OleDbDataAdapter adap = new OleDbDataAdapter();
+            OleDbDataAdapter adap = new OleDbDataAdapter(comm);
             DataSet ds = new DataSet();
-            adap = new OleDbDataAdapter(comm);
             try
             {
                 adap.Fill(ds);
@@ -2082,9 +2079,8 @@ namespace textgenerator
             }
             sAnswer = "";
             OleDbCommand com2 = new OleDbCommand("SELECT PackComment FROM SelectedAnswerCurProject", conn);
-            OleDbDataAdapter adap = new OleDbDataAdapter();
+            OleDbDataAdapter adap = new OleDbDataAdapter(com2);
             DataSet ds = new DataSet();
-            adap = new OleDbDataAdapter(com2);
             try
             {
                 adap.Fill(ds);
