@@ -422,8 +422,7 @@ namespace textgenerator
         /// <returns>Имя файла без спец-символов</returns>
         public string delControl(string fname)
         {
-            string fnameWControl = exControl.Replace(fname, "");
-            return fnameWControl;
+            return exControl.Replace(fname, "");
         }
 
         /// <summary>

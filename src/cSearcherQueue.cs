@@ -607,22 +607,22 @@ namespace textgenerator
 
             // ReadAnswer is also put in cmdrun, so the batch cannot count as finished until
             // QuantumResult removes it.
-            cQuantumQuery curSwitch = new cQuantumQuery();
-            curSwitch.Command = "ReadAnswer";
-            curSwitch.MethodGet = true;
-            curSwitch.OwnerID = ownerid;
-            curSwitch.ID = 0;
+            cQuantumQuery curRun = new cQuantumQuery();
+            curRun.Command = "ReadAnswer";
+            curRun.MethodGet = true;
+            curRun.OwnerID = ownerid;
+            curRun.ID = 0;
             // The query comes from the first waiting entry with this owner ID.
-            curSwitch.Query = this.waiting[i].Query;
-            curSwitch.Param = "&id=" + ownerid;
+            curRun.Query = this.waiting[i].Query;
+            curRun.Param = "&id=" + ownerid;
 
             lock (this.cmdrun)
             {
-                this.cmdrun.Add(curSwitch);
+                this.cmdrun.Add(curRun);
             }
 
             cQuantumCommand curQue = new cQuantumCommand(ref this.cmdans, ref this.cmdrun, ref this.cmdthread,
-                            this.siteList[cSearcherQueue.SiteID], "ReadAnswer", this.Trans, curSwitch.Query, true, "&id=" + ownerid);
+                            this.siteList[cSearcherQueue.SiteID], "ReadAnswer", this.Trans, curRun.Query, true, "&id=" + ownerid);
             curQue.OwnerID = ownerid;
             curQue.OnTempoResult += new CurrentThread(this.QuantumResult);
 
@@ -945,18 +945,18 @@ namespace textgenerator
                 }
             }
 
-            cQuantumQuery curSwitch = new cQuantumQuery();
-            curSwitch.Command = "GooglePack";
-            curSwitch.MethodGet = true;
-            curSwitch.OwnerID = ID;
-            curSwitch.ID = 0;
+            cQuantumQuery curRun = new cQuantumQuery();
+            curRun.Command = "GooglePack";
+            curRun.MethodGet = true;
+            curRun.OwnerID = ID;
+            curRun.ID = 0;
             // The query is taken from the first waiting entry with this ID.
-            curSwitch.Query = this.waiting[i].Query;
-            curSwitch.Param = "&id="+ID;
+            curRun.Query = this.waiting[i].Query;
+            curRun.Param = "&id="+ID;
 
             lock (this.cmdrun)
             {
-                this.cmdrun.Add(curSwitch);
+                this.cmdrun.Add(curRun);
             }
         }
 
@@ -971,17 +971,17 @@ namespace textgenerator
                 }
             }
 
-            cQuantumQuery curSwitch = new cQuantumQuery();
-            curSwitch.Command = "DmozPack";
-            curSwitch.MethodGet = true;
-            curSwitch.OwnerID = ID;
-            curSwitch.ID = 0;
-            curSwitch.Query = this.waiting[i].Query;
-            curSwitch.Param = "&id=" + ID;
+            cQuantumQuery curRun = new cQuantumQuery();
+            curRun.Command = "DmozPack";
+            curRun.MethodGet = true;
+            curRun.OwnerID = ID;
+            curRun.ID = 0;
+            curRun.Query = this.waiting[i].Query;
+            curRun.Param = "&id=" + ID;
 
             lock (this.cmdrun)
             {
-                this.cmdrun.Add(curSwitch);
+                this.cmdrun.Add(curRun);
             }
         }
 
