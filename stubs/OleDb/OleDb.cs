@@ -177,10 +177,6 @@ namespace System.Data.OleDb
     {
         private OleDbCommand selectCommand;
 
-        public OleDbDataAdapter()
-        {
-        }
-
         public OleDbDataAdapter(OleDbCommand selectCommand)
         {
             this.selectCommand = selectCommand;
